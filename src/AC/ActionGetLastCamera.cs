@@ -1,0 +1,30 @@
+using SOLLETIX.CameraStack;
+using SOLLETIX.Engine;
+using UnityEngine;
+using AC;
+
+namespace AC
+{
+    [System.Serializable]
+    public class ActionGetLastCamera : Action
+    {       
+        public override ActionCategory Category { get { return ActionCategory.Custom; } }
+        public override string Title { get { return "Get camera from stack"; } }
+        public override string Description { get { return "Assign 'LastCamera' global variable with last game camera in stack"; } }
+
+
+        public override float Run()
+        {
+            // Global variable ID 0 is taken to be 'LastCamera'. Reordering or renumbering globals
+            // changes which variable gets written.
+            var gvar = AC.GlobalVariables.GetVariable(0, isLocal: false);
+            var comp = SOLLETIXGameEngine.Instance.CameraStackController.GetCamera();
+            // GetCamera must return a camera here, or this throws before the variable is set.
+            var gameobject = comp.gameObject;
+            gvar.GameObjectValue = gameobject;
+
+            return 0f;
+        }
+
+    }
+}

@@ -1,0 +1,77 @@
+using AC;
+using UnityEngine;
+using UnityEngine.SocialPlatforms.Impl;
+
+namespace Systems.Platforms
+{
+    using static UnityEngine.Social;
+
+    /// <summary>
+    /// Android platform backed by the Unity Social API, with ids resolved from the XML resource.
+    /// </summary>
+    public class AndroidPlatform : IPlatform
+    {
+        private AndroidAchievementResolver _achievementResolver;
+
+        public AndroidPlatform()
+        {
+            // Keeps the screen awake for the whole session.
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
+            _achievementResolver = new AndroidAchievementResolver();
+        }
+
+        public void Authenticate()
+        {
+        }
+
+        public bool IsAuthenticated()
+        {
+            return localUser.authenticated;
+        }
+
+        public void ReportAchievement(string achievementId, double progressValue)
+        {
+            // The resolved id is discarded and nothing is reported.
+            _achievementResolver.GetAchievementIdByName(achievementId);
+        }
+
+        public void LoadAchievements()
+        {
+        }
+
+        public void LoadAchievementDescriptions()
+        {
+        }
+
+        public void ResetAchievements()
+        {
+        }
+
+        public void Save()
+        {
+        }
+
+        public void Load()
+        {
+        }
+
+        public void Quit()
+        {
+        }
+
+
+        private void ProcessAuthentication(bool success)
+        {
+            
+        }
+
+        private void StoreAchievementInternal(string achievementId, bool isAchievementReady)
+        {
+            GVar globalVariable = AC.GlobalVariables.GetVariable(achievementId, false);
+            if (globalVariable != null)
+            {
+                globalVariable.BooleanValue = isAchievementReady;
+            }
+        }
+    }
+}
