@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using AC;
-using Sentience.Camera2D;
 using SOLLETIX.Engine;
-using SOLLETIX.CameraStack;
 
 namespace AC
 {

@@ -1,4 +1,3 @@
-using SOLLETIX.CameraStack;
 using SOLLETIX.Engine;
 using UnityEngine;
 using AC;

@@ -2,7 +2,6 @@ using AC;
 using SOLLETIX.Engine.Events;
 using SOLLETIX.Helpers;
 using SOLLETIX.Systems.CameraChanges;
-using SOLLETIX.UI;
 using UnityEngine;
 
 namespace SOLLETIX.Engine
