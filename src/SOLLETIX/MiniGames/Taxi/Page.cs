@@ -111,9 +111,9 @@ namespace SOLLETIX.MiniGames.Taxi
                     // uncentered.
                     if (itemsToAdd % 2 == 0)
                     {
-                        // One fewer than the gap is added. With a gap of 2, one filler goes in
-                        // front, shifting the remaining item to the middle column.
-                        for (int i = 0; i < itemsToAdd - 1; i++)
+                        // Half the gap is added in front. With a gap of 2, one filler shifts the
+                        // remaining item to the middle column; with a gap of 4, two do.
+                        for (int i = 0; i < itemsToAdd / 2; i++)
                         {
                             var extraItem = new GameObject("ItemToFill", typeof(RectTransform));
                             extraItem.transform.SetParent(_gridLayout.transform, false);
