@@ -36,8 +36,7 @@ namespace SOLLETIX.MiniGames.PCScreen
 
         private GameObject _currentScreenObject;
         /// <summary>
-        /// Never assigned, so InitScreenObject always gets a null screen and looks up the component
-        /// itself.
+        /// Set by InitScreenObject to the shown screen, so a later stage reaches it through SetPCState.
         /// </summary>
         private PCScreenBase _currentScreen;
         private GameObject _backgroundScreenObject;
@@ -160,8 +159,8 @@ namespace SOLLETIX.MiniGames.PCScreen
             // Screens are only hidden here; old ones stay in the pool until the next start or
             // until disabled.
             HideScreenObjects();
-            _backgroundScreenObject = InitScreenObject(_backgroundScreen, true);
-            _currentScreenObject = InitScreenObject(_currentScreen, false);
+            _backgroundScreenObject = InitScreenObject(out _backgroundScreen, true);
+            _currentScreenObject = InitScreenObject(out _currentScreen, false);
         }
         
         /// <summary>
@@ -170,7 +169,7 @@ namespace SOLLETIX.MiniGames.PCScreen
         /// <param name="screenBase">Instantiated screen object.</param>
         /// <param name="isBackground">Is it background none interactive screen.</param>
         /// <returns>Instantiated object.</returns>
-        private GameObject InitScreenObject(PCScreenBase screenBase, bool isBackground)
+        private GameObject InitScreenObject(out PCScreenBase screenBase, bool isBackground)
         {
             // An index beyond the config's Screens list throws here.
             GameObject loadedObject = Instantiate(isBackground ? _currentScreenConfig.Screens[_currentScreenIndex].BackgroundScreen : _currentScreenConfig.Screens[_currentScreenIndex].ScreenObject , transform,false);
