@@ -11,7 +11,6 @@ using Xunit;
 public class OfficeCodeLockTests : SceneTest
 {
     private readonly OfficeLockCellConfig _config = ScriptableObject.CreateInstance<OfficeLockCellConfig>();
-    private readonly Dictionary<string, Button> _keys = new Dictionary<string, Button>();
     private readonly AudioClip _correctSound = new AudioClip();
     private readonly GameObject _lock;
     private readonly Image _input;
@@ -37,26 +36,13 @@ public class OfficeCodeLockTests : SceneTest
         Set(controller, "_inputField", _input);
         Set(controller, "_cellCodeText", _display);
         Set(controller, "_lockCellConfig", _config);
-        Set(controller, "_numberButtons", Enumerable.Range(0, 10).Select(i => Key(i.ToString())).ToList());
-        Set(controller, "_delButton", Key("del"));
-        Set(controller, "_okButton", Key("ok"));
+        Set(controller, "_numberButtons", Enumerable.Range(0, 10).Select(i => Key<OfficeCodeLockButton>(i.ToString(), _lock.transform)).ToList());
+        Set(controller, "_delButton", Key<OfficeCodeLockButton>("del", _lock.transform));
+        Set(controller, "_okButton", Key<OfficeCodeLockButton>("ok", _lock.transform));
         Set(controller, "_correctCodeSound", _correctSound);
         Set(controller, "_wrongCodeSound", new AudioClip());
         _lock.SetActive(true);
         Open("OfficeCodeLock");
-    }
-
-    private OfficeCodeLockButton Key(string label)
-    {
-        var key = Make<OfficeCodeLockButton>(label, _lock.transform, typeof(Button), typeof(AudioSource), typeof(Sound));
-        Set(key, "_buttonText", Text(key.transform, label));
-        _keys[label] = key.GetComponent<Button>();
-        return key;
-    }
-
-    private void Type(string keys)
-    {
-        foreach (char key in keys) Press(_keys[key.ToString()]);
     }
 
     [Fact]
@@ -69,11 +55,11 @@ public class OfficeCodeLockTests : SceneTest
         Assert.Same(_config.DefaultInputSprite, _input.sprite);
 
         Type("258");
-        Assert.False(_keys["ok"].interactable);
+        Assert.False(Keys["ok"].interactable);
         Type("0");
-        Assert.True(_keys["ok"].interactable);
-        Assert.False(_keys["1"].interactable);
-        Press(_keys["ok"]);
+        Assert.True(Keys["ok"].interactable);
+        Assert.False(Keys["1"].interactable);
+        Press(Keys["ok"]);
         EventAggregator.Unsubscribe<OfficeCodeLockFinishedEvent>(OnFinished);
 
         Assert.Equal("Welcome", _display.text);
@@ -86,7 +72,7 @@ public class OfficeCodeLockTests : SceneTest
     public void WrongCodeShowsTheWrongStateThenResetsAfterTwoSeconds()
     {
         Type("2581");
-        Press(_keys["ok"]);
+        Press(Keys["ok"]);
         Assert.Equal("Error", _display.text);
         Assert.Equal(_config.WrongCodeColor, _display.color);
         Assert.Same(_config.WrongCodeSprite, _input.sprite);
@@ -97,17 +83,17 @@ public class OfficeCodeLockTests : SceneTest
         Assert.Equal("Enter code", _display.text);
         Assert.Equal(_config.DefaultCodeColor, _display.color);
         Assert.Same(_config.DefaultInputSprite, _input.sprite);
-        Assert.True(_keys["2"].interactable);
+        Assert.True(Keys["2"].interactable);
     }
 
     [Fact]
     public void DeleteTakesOffTheLastDigitAndOnTheLastOneShowsThePrompt()
     {
         Type("25");
-        Press(_keys["del"]);
+        Press(Keys["del"]);
         Assert.Equal("2", _display.text);
-        Press(_keys["del"]);
+        Press(Keys["del"]);
         Assert.Equal("Enter code", _display.text);
-        Assert.False(_keys["del"].interactable);
+        Assert.False(Keys["del"].interactable);
     }
 }

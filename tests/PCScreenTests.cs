@@ -79,19 +79,13 @@ public class PCScreenTests : SceneTest
     private GameObject Keypad()
     {
         var keypad = Make<LoginKeypadController>("Keypad", null, typeof(AudioSource), typeof(Sound));
-        LoginKeypadButton Key(string label)
-        {
-            var key = Make<LoginKeypadButton>(label, keypad.transform, typeof(Button), typeof(AudioSource), typeof(Sound));
-            Set(key, "_buttonText", Text(key.transform, label));
-            return key;
-        }
         Set(keypad, "_requestCodeText", Make<TMP_Text>("Request", keypad.transform));
         Set(keypad, "_cellCodeText", Make<TMP_Text>("Cell", keypad.transform));
         Set(keypad, "_inputField", Make<Image>("Input", keypad.transform));
         Set(keypad, "_keypadConfig", _keypad);
-        Set(keypad, "_numberButtons", Enumerable.Range(0, 10).Select(i => Key(i.ToString())).ToList());
-        Set(keypad, "_delButton", Key("Del"));
-        Set(keypad, "_okButton", Key("OK"));
+        Set(keypad, "_numberButtons", Enumerable.Range(0, 10).Select(i => Key<LoginKeypadButton>(i.ToString(), keypad.transform)).ToList());
+        Set(keypad, "_delButton", Key<LoginKeypadButton>("Del", keypad.transform));
+        Set(keypad, "_okButton", Key<LoginKeypadButton>("OK", keypad.transform));
         return EngineLoop.MakeAsset(keypad.gameObject);
     }
 

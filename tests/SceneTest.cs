@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using AC;
 using SOLLETIX.Engine;
 using TMPro;
@@ -37,6 +38,23 @@ public abstract class SceneTest
         var label = Make<TMP_Text>("Text", parent);
         label.text = text;
         return label;
+    }
+
+    /// <summary>The keypad keys made by Key, by label.</summary>
+    protected readonly Dictionary<string, Button> Keys = new Dictionary<string, Button>();
+
+    /// <summary>A keypad key: a button with a click sound and a label, whose script reports the label.</summary>
+    protected T Key<T>(string label, Transform keypad) where T : Component
+    {
+        var key = Make<T>(label, keypad, typeof(Button), typeof(AudioSource), typeof(Sound));
+        Set(key, "_buttonText", Text(key.transform, label));
+        Keys[label] = key.GetComponent<Button>();
+        return key;
+    }
+
+    protected void Type(string keys)
+    {
+        foreach (char key in keys) Press(Keys[key.ToString()]);
     }
 
     protected static GVar Global(int id, string label, VariableType type)

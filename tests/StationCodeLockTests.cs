@@ -11,7 +11,6 @@ using Xunit;
 public class StationCodeLockTests : SceneTest
 {
     private readonly LockCellConfig _config = ScriptableObject.CreateInstance<LockCellConfig>();
-    private readonly Dictionary<string, Button> _keys = new Dictionary<string, Button>();
     private readonly TMP_Text _display;
     private readonly GameObject _keypad;
 
@@ -36,24 +35,11 @@ public class StationCodeLockTests : SceneTest
         var controller = _keypad.GetComponent<CodeLockController>();
         Set(controller, "_cellCodeText", _display);
         Set(controller, "_lockCellConfig", _config);
-        Set(controller, "_numberButtons", Enumerable.Range(0, 10).Select(i => Key(i.ToString())).ToList());
-        Set(controller, "_delButton", Key("del"));
-        Set(controller, "_okButton", Key("ok"));
+        Set(controller, "_numberButtons", Enumerable.Range(0, 10).Select(i => Key<CodeLockButton>(i.ToString(), _keypad.transform)).ToList());
+        Set(controller, "_delButton", Key<CodeLockButton>("del", _keypad.transform));
+        Set(controller, "_okButton", Key<CodeLockButton>("ok", _keypad.transform));
         _keypad.SetActive(true);
         Open("StationCodeLock");
-    }
-
-    private CodeLockButton Key(string label)
-    {
-        var key = Make<CodeLockButton>(label, _keypad.transform, typeof(Button), typeof(AudioSource), typeof(Sound));
-        Set(key, "_buttonText", Text(key.transform, label));
-        _keys[label] = key.GetComponent<Button>();
-        return key;
-    }
-
-    private void Type(string keys)
-    {
-        foreach (char key in keys) Press(_keys[key.ToString()]);
     }
 
     [Fact]
@@ -65,10 +51,10 @@ public class StationCodeLockTests : SceneTest
         Assert.Equal("Cell?", _display.text);
 
         Type("41");
-        Press(_keys["ok"]);
+        Press(Keys["ok"]);
         Assert.Equal("Code?", _display.text);
         Type("907");
-        Press(_keys["ok"]);
+        Press(Keys["ok"]);
         EventAggregator.Unsubscribe<StationCodeLockFinishedEvent>(OnFinished);
 
         Assert.Equal("Unlocked", _display.text);
@@ -81,18 +67,18 @@ public class StationCodeLockTests : SceneTest
     public void WrongPairShowsTheWrongMessageUntilTwoSecondsHavePassed()
     {
         Type("05");
-        Press(_keys["ok"]);
+        Press(Keys["ok"]);
         Type("907");
-        Press(_keys["ok"]);
+        Press(Keys["ok"]);
         Assert.Equal("Denied", _display.text);
         Assert.Equal((Color)_config.WrongCodeColor, _display.color);
-        Assert.False(_keys["ok"].interactable);
+        Assert.False(Keys["ok"].interactable);
 
         Wait(1.9f);
         Assert.Equal("Denied", _display.text);
         Wait(0.1f);
         Assert.Equal("Cell?", _display.text);
-        Assert.True(_keys["3"].interactable);
+        Assert.True(Keys["3"].interactable);
         Assert.Equal(0, LocalVariables.GetVariable("Lock Number").IntegerValue);
     }
 
@@ -100,16 +86,16 @@ public class StationCodeLockTests : SceneTest
     public void DeleteTrimsTheEntryAndTheLastDigitBringsBackThatStagesPrompt()
     {
         Type("4");
-        Press(_keys["del"]);
+        Press(Keys["del"]);
         Assert.Equal("Cell?", _display.text);
-        Assert.False(_keys["del"].interactable);
+        Assert.False(Keys["del"].interactable);
 
         Type("41");
-        Press(_keys["ok"]);
+        Press(Keys["ok"]);
         Type("90");
-        Press(_keys["del"]);
+        Press(Keys["del"]);
         Assert.Equal("9", _display.text);
-        Press(_keys["del"]);
+        Press(Keys["del"]);
         Assert.Equal("Code?", _display.text);
     }
 
@@ -117,14 +103,14 @@ public class StationCodeLockTests : SceneTest
     public void OkTurnsOnExactlyAtTheConfiguredLengthAndLocksTheDigits()
     {
         Type("4");
-        Assert.False(_keys["ok"].interactable);
+        Assert.False(Keys["ok"].interactable);
         Type("1");
-        Assert.True(_keys["ok"].interactable);
-        Assert.False(_keys["7"].interactable);
+        Assert.True(Keys["ok"].interactable);
+        Assert.False(Keys["7"].interactable);
 
-        Press(_keys["del"]);
-        Assert.False(_keys["ok"].interactable);
-        Assert.True(_keys["7"].interactable);
+        Press(Keys["del"]);
+        Assert.False(Keys["ok"].interactable);
+        Assert.True(Keys["7"].interactable);
     }
 
     [Fact]
@@ -133,6 +119,6 @@ public class StationCodeLockTests : SceneTest
         Type("41");
         Open("Taxi");
         Assert.Equal("41", _display.text);
-        Assert.True(_keys["ok"].interactable);
+        Assert.True(Keys["ok"].interactable);
     }
 }

@@ -31,7 +31,6 @@ namespace UnityEngine
             {
                 frameCount++;
                 Time.deltaTime = deltaTime;
-                Time.time += deltaTime;
                 GUI.drawn.Clear();
                 UnityEngine.InputSystem.InputSystem.RunUpdate();
                 foreach (MonoBehaviour m in Behaviours().Where(m => m.enabledCalled && !m.started))
@@ -61,7 +60,6 @@ namespace UnityEngine
             foreach (GameObject go in all.Where(g => g.transform.parent == null).ToList()) DestroyObject(go);
             all.Clear();
             coroutines.Clear();
-            Time.time = 0;
             AC.GlobalVariables.vars.Clear();
             AC.LocalVariables.localVars.Clear();
             AC.KickStarter.Reset();

@@ -22,6 +22,7 @@ namespace Systems.Platforms
 
         public void Authenticate()
         {
+            localUser.Authenticate(ProcessAuthentication);
         }
 
         public bool IsAuthenticated()
@@ -31,8 +32,11 @@ namespace Systems.Platforms
 
         public void ReportAchievement(string achievementId, double progressValue)
         {
-            // The resolved id is discarded and nothing is reported.
-            _achievementResolver.GetAchievementIdByName(achievementId);
+            // Reported under the id resolved from the resource; the result is stored under the name.
+            ReportProgress(_achievementResolver.GetAchievementIdByName(achievementId), progressValue, (result) =>
+            {
+                StoreAchievementInternal(achievementId, result);
+            });
         }
 
         public void LoadAchievements()

@@ -12,6 +12,14 @@ namespace Systems.Services
     {
         public void GetAchievement(string achievementName)
         {
+            // Same guards as SetAchievement; the unlock state goes into the matching global variable.
+            if (GogGalaxyManager.Instance != null)
+            {
+                if(GogGalaxyManager.Instance.UserInitialized)
+                {
+                    StoreAchievementInternal(achievementName, GogGalaxyManager.Instance.StatsAndAchievements.GetAchievement(achievementName));
+                }
+            }
         }
 
         public void SetAchievement(string achievementName)
