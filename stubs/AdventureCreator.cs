@@ -15,8 +15,6 @@ namespace AC
 
     public enum VariableLocation
     {
-        Global,
-        Local,
         Component
     }
 
@@ -26,15 +24,12 @@ namespace AC
         Integer,
         String,
         Float,
-        Vector3,
-        GameObject,
-        UnityObject
+        GameObject
     }
 
     public enum InputMethod
     {
         MouseAndKeyboard,
-        KeyboardOrController,
         TouchScreen
     }
 
@@ -180,8 +175,6 @@ namespace AC
         public GameObject GameObjectValue;
         public Object UnityObjectValue;
 
-        private GVar backup;
-
         public GVar(int id, string label, VariableType type)
         {
             this.id = id;
@@ -211,11 +204,8 @@ namespace AC
         /// <summary>There are no languages beyond the original here, so there is nothing to translate.</summary>
         public void CreateRuntimeTranslations() { }
 
-        public void BackupValue()
-        {
-            backup = new GVar(id, label, type);
-            CopyValuesTo(backup);
-        }
+        /// <summary>Nothing here resets variables to a backup, so there is nothing to keep.</summary>
+        public void BackupValue() { }
 
         public string GetTranslatableString(int index) => TextValue;
         public int GetTranslationID(int index) => translationID;

@@ -8,15 +8,13 @@ using UnityEngine.InputSystem.LowLevel;
 
 namespace UnityEngine.InputSystem
 {
-    public abstract class InputControl { }
-
-    public abstract class InputControl<TValue> : InputControl where TValue : struct
+    public abstract class InputControl<TValue> where TValue : struct
     {
         internal TValue value;
         public TValue ReadValue() => value;
     }
 
-    public class InputDevice : InputControl
+    public class InputDevice
     {
         public bool added { get; internal set; }
     }
@@ -42,16 +40,14 @@ namespace UnityEngine.InputSystem
 
     public static class InputSystem
     {
-        private static readonly List<InputDevice> devices = new List<InputDevice>();
-
         public static event Action onAfterUpdate;
 
-        /// <summary>Adds a device of the named layout: "Mouse", "VirtualMouse" or "Gamepad".</summary>
+        /// <summary>Adds a device of the named layout: "VirtualMouse" or "Gamepad".</summary>
         public static InputDevice AddDevice(string layout)
         {
             InputDevice device = layout switch
             {
-                "Mouse" or "VirtualMouse" => new Mouse(),
+                "VirtualMouse" => new Mouse(),
                 "Gamepad" => new Gamepad(),
                 _ => throw new ArgumentException($"Cannot find layout '{layout}'", nameof(layout))
             };
@@ -62,14 +58,12 @@ namespace UnityEngine.InputSystem
         public static void AddDevice(InputDevice device)
         {
             if (device.added) return;
-            devices.Add(device);
             device.added = true;
             if (device is Gamepad gamepad) Gamepad.current = gamepad;
         }
 
         public static void RemoveDevice(InputDevice device)
         {
-            devices.Remove(device);
             device.added = false;
             if (Gamepad.current == device) Gamepad.current = null;
         }
@@ -78,8 +72,6 @@ namespace UnityEngine.InputSystem
 
         internal static void Reset()
         {
-            foreach (InputDevice device in devices) device.added = false;
-            devices.Clear();
             Gamepad.current = null;
             onAfterUpdate = null;
             EnhancedTouch.Touch.activeTouches.Clear();
@@ -108,9 +100,7 @@ namespace UnityEngine.InputSystem.LowLevel
 {
     public enum MouseButton
     {
-        Left,
-        Right,
-        Middle
+        Left
     }
 
     public struct MouseState

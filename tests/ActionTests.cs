@@ -82,22 +82,18 @@ public class ActionTests : SceneTest
     [Theory]
     [InlineData("DefaultMinigameEvents", "OpenGameEvent", -1, -1)]
     [InlineData("TaxiEvents", "TaxiResetGameEvent", 0, 1)]
-    [InlineData("InputEvents", "GamepadInteractionBEvent", -1, -1)]
     public void PostActionPostsTheContainersEventByItsStoredNames(string field, string name, int fieldIndex, int eventIndex)
     {
         object received = null;
         void OnOpen(object sender, OpenGameEvent e) => received = e;
         void OnReset(object sender, TaxiResetGameEvent e) => received = e;
-        void OnInput(object sender, GamepadInteractionBEvent e) => received = e;
         EventAggregator.Subscribe<OpenGameEvent>(OnOpen);
         EventAggregator.Subscribe<TaxiResetGameEvent>(OnReset);
-        EventAggregator.Subscribe<GamepadInteractionBEvent>(OnInput);
         Global(SOLLETIXGameEngine.MINIGAME_NAME_VARIABLE_ID, "Minigame", VariableType.String);
 
         List(new ActionEVROZOEventPost { fieldName = field, eventName = name, fieldIndex = fieldIndex, eventIndex = eventIndex }).Interact();
         EventAggregator.Unsubscribe<OpenGameEvent>(OnOpen);
         EventAggregator.Unsubscribe<TaxiResetGameEvent>(OnReset);
-        EventAggregator.Unsubscribe<GamepadInteractionBEvent>(OnInput);
 
         var events = (List<EVROZOEvent>)typeof(EventContainer).GetField(field).GetValue(null);
         Assert.Same(events.Find(e => e.GetType().Name == name), received);

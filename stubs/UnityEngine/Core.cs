@@ -18,7 +18,6 @@ namespace UnityEngine
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => a + (b - a) * Mathf.Clamp01(t);
     }
 
@@ -174,7 +173,7 @@ namespace UnityEngine
             string file = Directory.GetDirectories(root, "Resources", SearchOption.AllDirectories)
                 .SelectMany(dir => Directory.GetFiles(dir, path + ".*"))
                 .FirstOrDefault();
-            return file == null ? null : (T)(Object)new TextAsset(File.ReadAllText(file)) { name = path };
+            return file == null ? null : (T)(Object)new TextAsset(File.ReadAllText(file));
         }
     }
 

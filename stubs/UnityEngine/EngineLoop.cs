@@ -22,7 +22,7 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) => all.Add(go);
 
-        internal static IEnumerable<GameObject> Live() => all.Where(g => !g.isDestroyed && !g.IsAsset).ToList();
+        internal static IEnumerable<GameObject> Live() => all.Where(g => !g.isDestroyed && !g.IsAsset);
 
         /// <summary>Advances count frames of deltaTime seconds each.</summary>
         public static void Frame(float deltaTime, int count = 1)
@@ -35,7 +35,6 @@ namespace UnityEngine
                 UnityEngine.InputSystem.InputSystem.RunUpdate();
                 foreach (MonoBehaviour m in Behaviours().Where(m => m.enabledCalled && !m.started))
                 {
-                    if (!m.enabledCalled) continue;
                     m.started = true;
                     Call(m, "Start");
                 }
@@ -258,10 +257,6 @@ namespace UnityEngine
                     return map.TryGetValue(o, out Object mapped) ? mapped : o;
                 case string _:
                     return value;
-                case Array array:
-                    var arrayCopy = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
-                    for (int i = 0; i < array.Length; i++) arrayCopy.SetValue(CopyValue(array.GetValue(i), map), i);
-                    return arrayCopy;
                 case IList list:
                     var listCopy = (IList)Activator.CreateInstance(list.GetType());
                     foreach (object item in list) listCopy.Add(CopyValue(item, map));

@@ -41,7 +41,6 @@ namespace UnityEngine
         {
             if (obj is GameObject go) EngineLoop.DestroyObject(go);
             else if (obj is Component c && !IsNull(c)) EngineLoop.DestroyComponent(c);
-            else if (obj is not null) obj.isDestroyed = true;
         }
 
         public static void DontDestroyOnLoad(Object target)
