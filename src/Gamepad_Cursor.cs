@@ -65,6 +65,11 @@ public class Gamepad_Cursor : MonoBehaviour
         AnchorCursor(position1);
     }
 
+    private void OnDisable()
+    {
+        InputSystem.onAfterUpdate -= AfterUpdateMotion;
+    }
+
     private void OnDestroy()
     {
         if (virtualMouse != null && virtualMouse.added)
@@ -97,9 +102,9 @@ public class Gamepad_Cursor : MonoBehaviour
         }
 
 
+        Vector2 delta = pos - virtualMouse.position.ReadValue();
         InputState.Change(virtualMouse.position, pos);
-        // The delta is set to the absolute position rather than the movement since the last frame.
-        InputState.Change(virtualMouse.delta, pos);
+        InputState.Change(virtualMouse.delta, delta);
 
         bool pressed = Gamepad.current?.buttonSouth.isPressed ?? false;
         bool fireState = pressed || (AC.KickStarter.playerInput.InputTouchCountDelegate() != 0);

@@ -57,6 +57,7 @@ namespace AC
 
         public virtual float Run() => 0f;
         public virtual void Skip() => Run();
+        public virtual void Reset(ActionList actionList) => isRunning = false;
         public virtual void AssignValues(List<ActionParameter> parameters) { }
 
         /// <summary>The component on the parameter with that ID, else on the object whose ConstantID has that ID, else the field.</summary>
@@ -83,6 +84,13 @@ namespace AC
         public List<ActionParameter> parameters = new List<ActionParameter>();
 
         public void Interact() => StartCoroutine(RunActions());
+
+        /// <summary>Stops the list where it is and resets each action.</summary>
+        public void Kill()
+        {
+            StopAllCoroutines();
+            foreach (Action action in actions) action.Reset(this);
+        }
 
         private IEnumerator RunActions()
         {

@@ -59,13 +59,13 @@ public class ActionTests : SceneTest
         Assert.Same(third.gameObject, last.GameObjectValue);
 
         List(new ActionGetLastCamera()).Interact();
-        Assert.Same(first.gameObject, last.GameObjectValue);
+        Assert.Same(second.gameObject, last.GameObjectValue);
         List(new ActionAddCameraToStack { CameraToAdd = second }, new ActionResetCameraStack(), new ActionGetLastCamera()).Interact();
         Assert.Same(first.gameObject, last.GameObjectValue);
     }
 
     [Fact]
-    public void GetCameraThrowsWithoutDefaultGivesItUpToOneCameraAndPopsAboveThat()
+    public void GetCameraThrowsWithoutDefaultPopsTheLastAddedAndThenGivesTheDefault()
     {
         var stack = _engine.CameraStackController;
         GameCamera2D first = Camera2D("Default"), second = Camera2D("Second"), third = Camera2D("Third");
@@ -73,9 +73,7 @@ public class ActionTests : SceneTest
         stack.SetDefaultCamera(first);
         Assert.Same(first, stack.GetCamera());
         stack.AddCamera(second);
-        Assert.Same(first, stack.GetCamera());
-        stack.AddCamera(third);
-        Assert.Same(third, stack.GetCamera());
+        Assert.Same(second, stack.GetCamera());
         Assert.Same(first, stack.GetCamera());
     }
 
@@ -132,6 +130,17 @@ public class ActionTests : SceneTest
             Wait(0.2f);
             Assert.Equal(run, after.Runs);
         }
+
+        list.Interact();
+        Wait(0.2f);
+        list.Kill();
+        EventAggregator.Post(this, new EndGameEvent());
+        list.Interact();
+        Wait(0.3f);
+        Assert.Equal(2, after.Runs);
+        EventAggregator.Post(this, new EndGameEvent());
+        Wait(0.2f);
+        Assert.Equal(3, after.Runs);
     }
 
     [Fact]

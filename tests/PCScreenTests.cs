@@ -312,6 +312,10 @@ public class PCScreenTests : SceneTest
         Enter("8642");
         Assert.Equal(2, _captchaSet.IntegerValue);
         Assert.All(Sprites(), name => Assert.StartsWith("set 1", name));
+        GameObject captcha = Object.FindObjectOfType<CaptchaController>().gameObject;
+        captcha.SetActive(false);
+        captcha.SetActive(true);
+        Assert.Equal(4, Sprites().Count());
         SolveCaptcha();
         Assert.All(Object.FindObjectsOfType<PuzzlePiece>(), piece => Assert.False(piece.GetComponent<Button>().interactable));
         Wait(2.2f);

@@ -11,6 +11,12 @@ using Xunit;
 
 public class PlatformTests : SceneTest, IDisposable
 {
+    /// <summary>Another script that reads the console singleton in its own Awake.</summary>
+    private sealed class ConsoleReader : MonoBehaviour
+    {
+        private void Awake() => _ = GenericSingleton<OnScreenDebugConsole>.Instance;
+    }
+
     private readonly StringWriter _log = new StringWriter();
     private readonly TextWriter _out = Console.Out, _error = Console.Error;
     private readonly string _resources = Path.Combine(Path.GetTempPath(), "games-ids-" + Guid.NewGuid().ToString("N"));
@@ -180,6 +186,14 @@ public class PlatformTests : SceneTest, IDisposable
         var console = Make<OnScreenDebugConsole>("Console", kept.transform);
         Assert.Same(console, GenericSingleton<OnScreenDebugConsole>.Instance);
         Assert.Equal("DontDestroyOnLoad", console.gameObject.scene.name);
+
+        EngineLoop.NewScene();
+        GameObject scene = Make("Scene", null);
+        Make<ConsoleReader>("Reader", scene.transform);
+        var early = Make<OnScreenDebugConsole>("Console", scene.transform);
+        scene.SetActive(true);
+        Assert.True(early.gameObject != null);
+        Assert.Same(early, GenericSingleton<OnScreenDebugConsole>.Instance);
     }
 
     [Fact]

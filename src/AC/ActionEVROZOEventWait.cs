@@ -70,6 +70,20 @@ namespace AC
         }
 
         /// <summary>
+        /// Stopping or resetting the list while this action waits removes its subscription, so a
+        /// later event does not end the next run at once.
+        /// </summary>
+        public override void Reset(ActionList actionList)
+        {
+            if (isRunning && !isEventInvoked)
+            {
+                EventAggregatorMethodInvoke(EVROZOEvents[eventIndex], "Unsubscribe", "OnEventInvoke");
+            }
+            isEventInvoked = false;
+            base.Reset(actionList);
+        }
+
+        /// <summary>
         /// Unsubscribes on the first event, so each wait consumes exactly one invocation.
         /// </summary>
         private void OnEventInvoke<T>(object sender, T data)

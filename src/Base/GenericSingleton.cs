@@ -34,7 +34,8 @@ namespace Base
 
         public virtual void Awake()
         {
-            if (_instance == null)
+            // Instance may already have found this very component before its Awake ran.
+            if (_instance == null || _instance == this as T)
             {
                 _instance = this as T;
                 // Persists only when the parent already sits in the DontDestroyOnLoad scene; root

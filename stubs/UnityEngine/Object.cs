@@ -43,6 +43,8 @@ namespace UnityEngine
             else if (obj is Component c && !IsNull(c)) EngineLoop.DestroyComponent(c);
         }
 
+        public static void DestroyImmediate(Object obj) => Destroy(obj);
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;

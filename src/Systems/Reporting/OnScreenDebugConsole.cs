@@ -47,8 +47,7 @@ namespace Systems.Reporting
         }
 
         /// <summary>
-        /// The builder keeps every appended line, so the displayed text grows for the lifetime of
-        /// the component.
+        /// The builder keeps every line appended since the last clear.
         /// </summary>
         public void AddText(string line)
         {
@@ -59,6 +58,7 @@ namespace Systems.Reporting
         public void ClearText()
         {
             _text = string.Empty;
+            _builder?.Clear();
         }
     }
 }

@@ -97,6 +97,8 @@ namespace SOLLETIX.MiniGames.PCScreen
 
         private void InitializePuzzlePieces()
         {
+            // Pieces from an earlier enable go at once, so each place holds only its new piece.
+            _puzzlePiesces?.ForEach(piece => DestroyImmediate(piece.gameObject));
             _puzzlePiesces = new List<PuzzlePiece>();
             // Needs at least as many PuzzlePieces in the set as there are places.
             for (int i = 0; i < _puzzlePiecePlaces.Count; i++)

@@ -86,6 +86,8 @@ namespace SOLLETIX.MiniGames.PCScreen
                 _percents.text = $"{_progressSlider.value}%";
                 yield return null;
             }
+            _progressSlider.value = _progressSlider.maxValue;
+            _percents.text = $"{_progressSlider.value}%";
             // The action runs before the finished event, so listeners that hide the bar see the
             // final state.
             actionToMake();

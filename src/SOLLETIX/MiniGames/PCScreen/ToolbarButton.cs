@@ -48,15 +48,13 @@ namespace SOLLETIX.MiniGames.PCScreen
         private void OnEnable()
         {
             _button = GetComponent<Button>();
-            // Adds a listener on every enable but removes it only on destroy, so re-enabling adds
-            // extra listeners.
             _button.onClick.AddListener(OnClicked);
         }
         
         /// <summary>
         /// Unbinds to events.
         /// </summary>
-        private void OnDestroy()
+        private void OnDisable()
         {
             _button.onClick.RemoveListener(OnClicked);
         }

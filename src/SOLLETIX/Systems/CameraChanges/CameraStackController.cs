@@ -30,9 +30,8 @@ namespace SOLLETIX.Systems.CameraChanges
             {
                 throw new Exception("Default Camera doesn`t assign!");
             }
-            // With zero or one entry the default is returned and the stack is left untouched, so
-            // the bottom entry is never popped.
-            if (_gameCameraStack.Count <= 1)
+            // With an empty stack the default is returned; otherwise the last added camera is popped.
+            if (_gameCameraStack.Count == 0)
             {
                 return _defaultCamera;
             }
