@@ -59,10 +59,10 @@ public class Gamepad_Cursor : MonoBehaviour
         // frame.
         InputSystem.onAfterUpdate += AfterUpdateMotion;
 
-        var position1 = AC.KickStarter.playerInput.GetMousePosition();
+        var mousePosition = AC.KickStarter.playerInput.GetMousePosition();
 
-        InputState.Change(virtualMouse.position, position1);
-        AnchorCursor(position1);
+        InputState.Change(virtualMouse.position, mousePosition);
+        AnchorCursor(mousePosition);
     }
 
     private void OnDisable()
@@ -113,10 +113,10 @@ public class Gamepad_Cursor : MonoBehaviour
         // not pushed each frame.
         if (previousMouseState != fireState)
         {
-            MouseState t_Mouse = new MouseState();
-            virtualMouse.CopyState(out t_Mouse);
-            t_Mouse = t_Mouse.WithButton(MouseButton.Left, fireState);
-            InputState.Change(virtualMouse, t_Mouse);
+            MouseState mouseState = new MouseState();
+            virtualMouse.CopyState(out mouseState);
+            mouseState = mouseState.WithButton(MouseButton.Left, fireState);
+            InputState.Change(virtualMouse, mouseState);
             previousMouseState = fireState;
         }
 

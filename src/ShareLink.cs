@@ -13,5 +13,5 @@ public class ShareLink : MonoBehaviour
         Application.OpenURL(Link);
     }
 
-    string steamAppUrlWhishList = @"steam://store/STEAM_APP_ID/addToWhishList";
+    string steamAppUrlWishList = @"steam://store/STEAM_APP_ID/addToWhishList";
 }

@@ -134,7 +134,7 @@ namespace AC
                 EVROZOEvents = (List<EVROZOEvent>)eventFields[fieldIndex].GetValue(null);
             }
 
-            IsCurrentIndexNotInList(EVROZOEvents?.Select(EVROZOEvent => EVROZOEvent.GetType().Name).ToList(), eventName, ref eventIndex);
+            IsCurrentIndexNotInList(EVROZOEvents?.Select(@event => @event.GetType().Name).ToList(), eventName, ref eventIndex);
         }
 
         /// <summary>

@@ -87,7 +87,7 @@ namespace SOLLETIX.Engine
         #endregion
 
         #region Delegate's methods
-        private void OnStartGame(object arg1, StartGameEvent @event)
+        private void OnStartGame(object sender, StartGameEvent @event)
         {
             SetUpTaxiPrefab();
         }

@@ -26,7 +26,7 @@ namespace SOLLETIX.MiniGames.PCScreen
 
         // Private variables
         private CaptchaSetModel _captchaModel;
-        private List<PuzzlePiece> _puzzlePiesces;
+        private List<PuzzlePiece> _puzzlePieces;
         private PuzzlePiece _pressedPiece;
         private GridLayoutGroup _captchaGrid;
         private AC.GVar _captchaSavedType;
@@ -98,8 +98,8 @@ namespace SOLLETIX.MiniGames.PCScreen
         private void InitializePuzzlePieces()
         {
             // Pieces from an earlier enable go at once, so each place holds only its new piece.
-            _puzzlePiesces?.ForEach(piece => DestroyImmediate(piece.gameObject));
-            _puzzlePiesces = new List<PuzzlePiece>();
+            _puzzlePieces?.ForEach(piece => DestroyImmediate(piece.gameObject));
+            _puzzlePieces = new List<PuzzlePiece>();
             // Needs at least as many PuzzlePieces in the set as there are places.
             for (int i = 0; i < _puzzlePiecePlaces.Count; i++)
             {
@@ -107,7 +107,7 @@ namespace SOLLETIX.MiniGames.PCScreen
                 PuzzlePiece puzzlePiece = Object.Instantiate(puzzlePieceModel.PuzzlePiece, _puzzlePiecePlaces[i].transform, false);
                 puzzlePiece.SetParameters(puzzlePieceModel.PieceSprite, puzzlePieceModel.CorrectPlaceNumber);
                 
-                _puzzlePiesces.Add(puzzlePiece);
+                _puzzlePieces.Add(puzzlePiece);
             }
         }
 
@@ -118,7 +118,7 @@ namespace SOLLETIX.MiniGames.PCScreen
         /// </summary>
         private void ShufflePieces()
         {
-            int counter = _puzzlePiesces.Count;
+            int counter = _puzzlePieces.Count;
             for (int i = 0; i < MaxIterationForShuffle; i++)
             {
                 if (counter <= 0)
@@ -126,8 +126,8 @@ namespace SOLLETIX.MiniGames.PCScreen
                     break;
                 }
 
-                int firstRandom = UnityEngine.Random.Range(0, _puzzlePiesces.Count);
-                int secondRandom = UnityEngine.Random.Range(0, _puzzlePiesces.Count);
+                int firstRandom = UnityEngine.Random.Range(0, _puzzlePieces.Count);
+                int secondRandom = UnityEngine.Random.Range(0, _puzzlePieces.Count);
 
                 if (firstRandom == secondRandom)
                 {
@@ -189,7 +189,7 @@ namespace SOLLETIX.MiniGames.PCScreen
 
         private void SetPiecesInteractableState(bool isInteractable)
         {
-            foreach (PuzzlePiece puzzlePiece in _puzzlePiesces)
+            foreach (PuzzlePiece puzzlePiece in _puzzlePieces)
             {
                 puzzlePiece.SetInteractableState(isInteractable);
             }

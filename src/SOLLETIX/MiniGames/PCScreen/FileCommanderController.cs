@@ -77,9 +77,9 @@ namespace SOLLETIX.MiniGames.PCScreen
         {
             // Every button starts disabled; SetPCState then re-enables only the ones the saved
             // stage allows.
-            foreach (var b in _toolbarButtons)
+            foreach (var toolbarButton in _toolbarButtons)
             {
-                b.SetInteractable(false);
+                toolbarButton.SetInteractable(false);
             }
             _progressBar.gameObject.SetActive(false);
             // Restores the view for the saved stage, so reopening after a save skips stages

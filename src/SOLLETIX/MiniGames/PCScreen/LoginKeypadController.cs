@@ -110,7 +110,7 @@ namespace SOLLETIX.MiniGames.PCScreen
         /// <summary>
         /// Fetches code to code rail.
         /// </summary>
-        private void SetCodeRair()
+        private void SetCodeRail()
         {
 	        switch (PCPlaceType)
 	        {
@@ -150,7 +150,7 @@ namespace SOLLETIX.MiniGames.PCScreen
 	        _cellCode = string.Empty;
 	        // Must run before _requestCode is shown, because it picks the codes for this place and
 	        // stage.
-	        SetCodeRair();
+	        SetCodeRail();
 	        _requestCodeText.text = _requestCode;
         }
         

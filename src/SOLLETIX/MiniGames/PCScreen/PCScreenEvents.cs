@@ -76,7 +76,7 @@ namespace SOLLETIX.MiniGames.PCScreen
     }
     
     /// <summary>
-    /// Event for action when progress bar finish its jop.
+    /// Event for action when progress bar finish its job.
     /// </summary>
     public class ProgressBarFinishedEvent : EVROZOEvent
     {

@@ -196,13 +196,13 @@ namespace SOLLETIX.MiniGames.PCScreen
         private void SetNextScreen(object sender, PCScreenStageFinished eventData)
         {
             SetPCState(eventData.PCState);
-            int screenCounter = _currentScreenIndex;
+            int previousScreenIndex = _currentScreenIndex;
             // Uses the saved maximum rather than the posted state, so an older stage never brings
             // back an earlier screen.
             SetScreenIndex((PCState)_currentPCStateAC.IntegerValue);
             // Rebuilds only when the screen index changes, so Copy to Unzip stays on the same
             // commander screen.
-            if (screenCounter != _currentScreenIndex)
+            if (previousScreenIndex != _currentScreenIndex)
             {
                 ResetScreen();
             }
