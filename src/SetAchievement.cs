@@ -1,5 +1,6 @@
 using AC;
 using Base;
+using SOLLETIX.Engine;
 using Systems.Services;
 using UnityEngine;
 
@@ -16,9 +17,8 @@ public class SetAchievement : Action
 
     public override float Run()
     {
-        // Global variable 28 is read as the cheats flag, and no achievement is granted while it is
-        // true.
-        bool cheats = GlobalVariables.GetVariable(28).BooleanValue;
+        // The demo flag is read as the cheats flag, and no achievement is granted while it is true.
+        bool cheats = GlobalVariables.GetVariable(SOLLETIXGameEngine.IS_DEMO_VARIABLE_ID).BooleanValue;
 
         if (cheats)
         {

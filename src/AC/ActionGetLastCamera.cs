@@ -14,9 +14,7 @@ namespace AC
 
         public override float Run()
         {
-            // Global variable ID 0 is taken to be 'LastCamera'. Reordering or renumbering globals
-            // changes which variable gets written.
-            var gvar = AC.GlobalVariables.GetVariable(0, isLocal: false);
+            var gvar = AC.GlobalVariables.GetVariable(SOLLETIXGameEngine.LAST_CAMERA_GLOBAL_VARIABLE_ID, isLocal: false);
             var comp = SOLLETIXGameEngine.Instance.CameraStackController.GetCamera();
             // GetCamera must return a camera here, or this throws before the variable is set.
             var gameobject = comp.gameObject;

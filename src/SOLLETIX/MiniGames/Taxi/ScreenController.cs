@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using AC;
+using SOLLETIX.Engine;
 using SOLLETIX.Helpers;
 using SOLLETIX.MiniGames.Events;
 using SOLLETIX.MiniGames.Taxi.Events;
@@ -135,10 +136,8 @@ namespace SOLLETIX.MiniGames.Taxi
         {
             // Only an exact string match against PlotAddresses counts as a plot address.
             bool isPlotAddress = _pagesConfig.PlotAddresses.Contains(_locationAddress);
-            // Story variables are addressed by ID here: 5 holds the plot flag and 4 the address
-            // text.
-            GlobalVariables.GetVariable(5,false).BooleanValue = isPlotAddress;
-            GlobalVariables.GetVariable(4,false).TextValue = _locationAddress;
+            GlobalVariables.GetVariable(SOLLETIXGameEngine.TAXI_IS_PLOT_ADDRESS_VARIABLE_ID,false).BooleanValue = isPlotAddress;
+            GlobalVariables.GetVariable(SOLLETIXGameEngine.TAXI_LOCATION_ADDRESS_VARIABLE_ID,false).TextValue = _locationAddress;
             EventAggregator.Post(this, new TaxiGotoLocationEvent(_locationAddress, isPlotAddress));
             Debug.Log($"Go to location : {_locationAddress}, is plot : {isPlotAddress}");
         }
