@@ -51,8 +51,7 @@ public class Gamepad_Cursor : MonoBehaviour
 
         if (cursorTransform != null)
         {
-            Vector2 position = cursorTransform.anchoredPosition;
-            InputState.Change(virtualMouse.position, position);
+            InputState.Change(virtualMouse.position, cursorTransform.anchoredPosition);
         }
 
         // Runs after every input update, so the virtual mouse follows the latest pointer each
@@ -89,9 +88,7 @@ public class Gamepad_Cursor : MonoBehaviour
             return;
         }
 
-        var pos = new Vector2();
-
-        pos = AC.KickStarter.playerInput.GetMousePosition();
+        Vector2 pos = AC.KickStarter.playerInput.GetMousePosition();
 
         int touchCount = AC.KickStarter.playerInput.InputTouchCountDelegate();
 
@@ -113,8 +110,7 @@ public class Gamepad_Cursor : MonoBehaviour
         // not pushed each frame.
         if (previousMouseState != fireState)
         {
-            MouseState mouseState = new MouseState();
-            virtualMouse.CopyState(out mouseState);
+            virtualMouse.CopyState(out MouseState mouseState);
             mouseState = mouseState.WithButton(MouseButton.Left, fireState);
             InputState.Change(virtualMouse, mouseState);
             previousMouseState = fireState;

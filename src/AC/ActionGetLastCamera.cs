@@ -14,11 +14,9 @@ namespace AC
 
         public override float Run()
         {
-            var gvar = AC.GlobalVariables.GetVariable(SOLLETIXGameEngine.LAST_CAMERA_GLOBAL_VARIABLE_ID, isLocal: false);
-            var comp = SOLLETIXGameEngine.Instance.CameraStackController.GetCamera();
+            var gvar = GlobalVariables.GetVariable(SOLLETIXGameEngine.LAST_CAMERA_GLOBAL_VARIABLE_ID, isLocal: false);
             // GetCamera must return a camera here, or this throws before the variable is set.
-            var gameobject = comp.gameObject;
-            gvar.GameObjectValue = gameobject;
+            gvar.GameObjectValue = SOLLETIXGameEngine.Instance.CameraStackController.GetCamera().gameObject;
 
             return 0f;
         }
