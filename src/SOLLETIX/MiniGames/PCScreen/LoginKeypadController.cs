@@ -52,7 +52,7 @@ namespace SOLLETIX.MiniGames.PCScreen
 
         private int _codeLength;
 
-        private StationCodeLock.CodeLockState _currentState;
+        private CodeLockState _currentState;
 
         private AudioSource _codeCheckSound;
 
